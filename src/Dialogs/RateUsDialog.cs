@@ -1,0 +1,55 @@
+using UnityEngine;
+
+public class RateUsDialog
+{
+	public delegate void OnClickEvent();
+	public event OnClickEvent RateUs_Button_Sure_OnClick;
+	public event OnClickEvent RateUs_Button_Later_OnClick;
+
+	private GUISkin button_sure;
+	private GUISkin button_notNow;
+	private Texture2D dialog;
+	private Texture2D bg_transparent;
+	public bool isShown;
+	Rect rect;
+
+	public RateUsDialog ()
+	{
+		dialog = ((Texture2D)Resources.Load ("Dialogs" + @"/" + "Dialog_Rateus", typeof(Texture2D)));
+		bg_transparent = ((Texture2D)Resources.Load ("bg_transparent", typeof(Texture2D)));
+		button_sure = ((GUISkin)Resources.Load ("GUISkins/RateUs" + @"/" + "Button_Sure", typeof(GUISkin)));
+		button_notNow = ((GUISkin)Resources.Load ("GUISkins/RateUs" + @"/" + "Button_NotNow", typeof(GUISkin)));
+		rect = new Rect (Screen.width / 2 - Utils.getX (dialog.width) / 2, Screen.height / 2 - Utils.getY (dialog.height) / 2, Utils.getX (dialog.width), Utils.getY (dialog.height));
+	}
+
+	public void Show ()
+	{
+		isShown = true;
+	}
+
+	public void Hide ()
+	{
+		isShown = false;
+	}
+
+	public void OnGUI ()
+	{
+		if (isShown) {
+			//Background
+			GUI.DrawTexture (new Rect (0f, 0f, Screen.width, Screen.height), bg_transparent);
+			
+			//Dialog
+			GUI.DrawTexture (rect, dialog);
+
+			GUI.skin = button_sure;
+			if (GUI.Button(new Rect (Utils.getX (210),Utils.getY (305), Utils.getX (button_sure.button.active.background.width),Utils.getY (button_sure.button.active.background.height)), "")) {
+				RateUs_Button_Sure_OnClick ();
+			}
+
+			GUI.skin = button_notNow;
+			if (GUI.Button(new Rect (Utils.getX (450),Utils.getY (305), Utils.getX (button_notNow.button.active.background.width),Utils.getY (button_notNow.button.active.background.height)), "")) {
+				RateUs_Button_Later_OnClick ();
+			}
+		}
+	}
+}
