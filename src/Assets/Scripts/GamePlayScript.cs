@@ -3,6 +3,8 @@ using System.Collections;
 
 public class GamePlayScript : MonoBehaviour {
 	
+	public enum enumGameOver { TIMEOVER = 2 }
+
 	public GameGUI gameGUI;
 
 	public GameObject Lifebar;
@@ -193,6 +195,10 @@ public class GamePlayScript : MonoBehaviour {
 		// Resize loading
 		float loadingposx = loading.transform.localPosition.x * 480 / 800 * Screen.width / Screen.height;
 		loading.transform.localPosition = new Vector3( loadingposx, loading.transform.localPosition.y, loading.transform.localPosition.z );
+		if(PlayerPrefs.GetInt("help",0)==0){
+			help.showed();
+			PauseGame();
+		}
 	}
 	
 	public void f1(){
