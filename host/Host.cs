@@ -9,6 +9,7 @@ public static class Host
 	public static void Main(string[] args)
 	{
 		PlayerPrefs.Open("PlayerPrefs.txt");
+		Application.platform = RuntimePlatform.Android;
 		Start(args.Length > 0 ? int.Parse(args[0]) : 0);
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null)
@@ -18,7 +19,6 @@ public static class Host
 
 	public static void Start(int scene)
 	{
-		Application.platform = RuntimePlatform.Android;
 		Scenes.Register();
 		// A level played straight from its index, as in the editor, drives the car chosen last, or the first one.
 		if (scene >= 4 && scene <= 23 && PlayerPrefs.GetString("selected_car") == "")

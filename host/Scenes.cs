@@ -60,8 +60,8 @@ public static class Scenes
 		Add<AdmobCall>(menu);
 		Add<Guid>(menu);
 		script.ExitConfirmation = Make("ExitConfirmation", 400, 240, -10);
-		script.yes = Box("yes", -100, -40, 0, new Vector3(120, 60, 1), script.ExitConfirmation.transform);
-		script.no = Box("no", 100, -40, 0, new Vector3(120, 60, 1), script.ExitConfirmation.transform);
+		script.yes = Box("yes", -250, -40, 0, new Vector3(120, 60, 1), script.ExitConfirmation.transform);
+		script.no = Box("no", 250, -40, 0, new Vector3(120, 60, 1), script.ExitConfirmation.transform);
 		script.ExitConfirmation.SetActive(false);
 		string[] buttons = { "PlayButton", "FeedbackButton", "MoreButton", "TopappsButton" };
 		for (int i = 0; i < buttons.Length; i++) {
