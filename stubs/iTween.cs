@@ -6,7 +6,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
 	public enum EaseType { easeInOutBounce }
-	public enum LoopType { none, pingPong }
+	public enum LoopType { pingPong }
 
 	private string kind;
 	private Hashtable args;
