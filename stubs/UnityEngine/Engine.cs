@@ -39,18 +39,18 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.time += Time.deltaTime;
-			foreach (MonoBehaviour b in Live())
+			foreach (MonoBehaviour b in Live<MonoBehaviour>())
 				if (!b.started && Alive(b)) {
 					b.started = true;
 					Invoke(b, "Start");
 				}
 			foreach (string message in new[] { "Update", "LateUpdate" })
-				foreach (MonoBehaviour b in Live())
+				foreach (MonoBehaviour b in Live<MonoBehaviour>())
 					if (b.started && Alive(b))
 						Invoke(b, message);
 			Physics.Step();
 			GUI.BeginFrame();
-			foreach (MonoBehaviour b in Live())
+			foreach (MonoBehaviour b in Live<MonoBehaviour>())
 				if (b.started && Alive(b)) {
 					GUI.skin = null;
 					GUI.enabled = true;
@@ -78,9 +78,10 @@ namespace UnityEngine
 				build();
 		}
 
-		static List<MonoBehaviour> Live()
+		// The components of that type on the active objects.
+		internal static List<T> Live<T>()
 		{
-			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 		}
 
 		static bool Alive(Component c)

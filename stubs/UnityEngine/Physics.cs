@@ -75,11 +75,6 @@ namespace UnityEngine
 	{
 		internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-		static List<Collider> Colliders()
-		{
-			return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).ToList();
-		}
-
 		public static bool Raycast(Ray ray, out RaycastHit hit)
 		{
 			return Raycast(ray.origin, ray.direction, out hit, float.PositiveInfinity);
@@ -92,7 +87,7 @@ namespace UnityEngine
 			Vector3 d = direction * (1 / direction.magnitude);
 			float best = maxDistance;
 			float[] o = { origin.x, origin.y, origin.z }, dir = { d.x, d.y, d.z };
-			foreach (Collider c in Colliders()) {
+			foreach (Collider c in Engine.Live<Collider>()) {
 				Vector3 lo = c.min, hi = c.max;
 				float[] a = { lo.x, lo.y, lo.z }, b = { hi.x, hi.y, hi.z };
 				float near = 0, far = float.PositiveInfinity;
@@ -126,12 +121,13 @@ namespace UnityEngine
 		// Each frame: the collision and trigger messages of the boxes of two different bodies that overlap.
 		internal static void Step()
 		{
-			List<Collider> all = Colliders();
+			List<Collider> all = Engine.Live<Collider>();
+			List<Rigidbody> bodies = all.Select(c => c.body).ToList();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++) {
 					Collider a = all[i], b = all[j];
-					Rigidbody ra = a.body, rb = b.body;
+					Rigidbody ra = bodies[i], rb = bodies[j];
 					if ((ra == null && rb == null) || ra == rb || !Overlap(a, b))
 						continue;
 					now.Add((a, b));
@@ -170,7 +166,7 @@ namespace UnityEngine
 		}
 
 		public static Camera[] allCameras {
-			get { return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Camera>()).ToArray(); }
+			get { return Engine.Live<Camera>().ToArray(); }
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
