@@ -249,8 +249,7 @@ public class GameTests
 	{
 		PlayerPrefs.SetInt("carscore", 300);
 		Drive(9);
-		GameObject.FindGameObjectWithTag("GamePlay").SendMessage("Coin_Tick", 1);
-		Run("wait " + frames, "move taxi1 0 1 20", "wait 300");
+		Run("move taxi1 0 1 10", "wait " + frames, "move taxi1 0 1 20", "wait 300");
 		int time = PlayerPrefs.GetInt("time_level5");
 		Assert.Equal(stars, PlayerPrefs.GetInt("level_star5"));
 		Assert.Equal(stars, PlayerPrefs.GetInt("box_level5"));

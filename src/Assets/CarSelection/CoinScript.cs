@@ -148,6 +148,8 @@ public class CoinScript : MonoBehaviour
 			transform.parent.animation.Play ("CoinCollisionAnimation");
 			audio.PlayOneShot (sound_coinGrab);
 			SetCollided (true);
+			if (Coin_Tick != null)
+				Coin_Tick (1);
 		}
 	}
 }

@@ -158,6 +158,9 @@ public class GamePlayScript : MonoBehaviour {
 		restartDialog = new ConfirmationRestartDialog();
 		restartDialog.Restart_Button_Yes_OnClick += Restart_Button_Yes_OnClick;
 		restartDialog.Restart_Button_No_OnClick += Restart_Button_No_OnClick;
+		coin = GameObject.Find("coin");
+		coinScript = (CoinScript) coin.GetComponent("CoinScript");
+		coinScript.Coin_Tick += Coin_Tick;
 
 		//--------------------------------
 		this.transform.gameObject.AddComponent("SpritesheetAnimation");
