@@ -100,7 +100,7 @@ namespace UnityEngine
 						continue;
 					}
 					float t1 = (a[i] - o[i]) / dir[i], t2 = (b[i] - o[i]) / dir[i];
-					near = Mathf.Clamp(System.Math.Min(t1, t2), near, float.PositiveInfinity);
+					near = System.Math.Max(near, System.Math.Min(t1, t2));
 					far = System.Math.Min(far, System.Math.Max(t1, t2));
 				}
 				if (!inside && near <= far && near <= best) {
