@@ -77,8 +77,9 @@ public class GameTests
 	[Fact]
 	public void LevelSelectionScrollsAndPlaysUnlockedLevelsOnly()
 	{
-		Start(1, "drag 400 100 100 100", "release");
+		Start(1, "drag 400 250 100 250", "release");
 		Assert.Equal(20 - 300, GUI.items.First(g => g.name == "1").rect.x);
+		Assert.True(Shows("01"));
 		Run("drag 100 100 400 100", "release", "tap 2", "tap skin_button_play");
 		Assert.True(Shows("Dialog_Level_Locked"));
 		Run("tap Button_Ok");
@@ -238,6 +239,11 @@ public class GameTests
 		Assert.InRange(PlayerPrefs.GetInt("time_level0"), 13, 15);
 		Run("tap Button_Next");
 		Assert.Equal(5, Application.loadedLevel);
+		int cash = PlayerPrefs.GetInt("cash");
+		Drive(4);
+		Run("wait 3000", "move taxi1 0 1 20", "wait 300");
+		Assert.Equal(0, PlayerPrefs.GetInt("cash_level0"));
+		Assert.Equal(cash, PlayerPrefs.GetInt("cash"));
 	}
 
 	// Level 9: best 4 x 18 s, worst 4 x 30 s; three lives; one coin taken.

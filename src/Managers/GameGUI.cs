@@ -57,7 +57,7 @@ public class GameGUI
 
 		GUI.skin = skin_;
 		
-		return GUI.Button(new Rect(x, y, Utils.getX(skin_.button.normal.background.width + offsetX), Utils.getY(skin_.button.normal.background.height + offsetX)), "");
+		return GUI.Button(new Rect(x, y, Utils.getX(skin_.button.normal.background.width + offsetX), Utils.getY(skin_.button.normal.background.height + offsetY)), "");
 	}
 	
 	private void DrawBackground(float x, float y, Texture2D texture_, float offsetX, float offsetY) {

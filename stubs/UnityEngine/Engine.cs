@@ -118,7 +118,7 @@ namespace UnityEngine
 			return types[name];
 		}
 
-		static void Invoke(MonoBehaviour b, string name)
+		internal static void Invoke(MonoBehaviour b, string name)
 		{
 			MethodInfo m = b.GetType().GetMethods(All).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == 0);
 			if (m != null)
@@ -236,6 +236,8 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(type);
 			c.gameObject = this;
 			components.Add(c);
+			if (c is MonoBehaviour)
+				Engine.Invoke((MonoBehaviour)c, "Awake");
 			return c;
 		}
 

@@ -353,6 +353,7 @@ public class GamePlayScript : MonoBehaviour {
 				formula = score1 + (int)score2 + sumLife[0] + scoreExtra;
 			}
 		}
+		if( formula < 0 ){ formula = 0; }
 		
 		bool isInterstitialLoaded = false;
 		
@@ -612,8 +613,8 @@ public class GamePlayScript : MonoBehaviour {
 	public void UnlockCar_Yes_OnClick(){
 		audio.PlayOneShot( sound_coinMixer );
 		PlayerPrefs.SetInt(unlockedName,1);
-		totalcash = totalcash - unlockedCash; 
-		totalcoins = totalcoins - unlockedCoins; 
+		totalcash = PlayerPrefs.GetInt("cash") - unlockedCash; 
+		totalcoins = PlayerPrefs.GetInt("coins") - unlockedCoins; 
 		PlayerPrefs.SetInt("cash",(totalcash < 0) ? (totalcash = 0) : totalcash);
 		PlayerPrefs.SetInt("coins",(totalcoins < 0) ?  (totalcoins = 0) : totalcoins);
 		

@@ -127,7 +127,7 @@ public class LevelSelectionSceneScript : MonoBehaviour {
 						  py[i] += offset_y;
 
 						  Rect temp = rect_array[i];
-						  if(temp.Contains(new Vector3(Input.mousePosition.x,Screen.height  - Input.mousePosition.y,Input.mousePosition.z)) && Mathf.Abs(difference.y) < getY(2))
+						  if(temp.Contains(new Vector3(Input.mousePosition.x,Screen.height  - Input.mousePosition.y,Input.mousePosition.z)) && Mathf.Abs(difference.x) < getX(2))
 						  {
 						 
 								selected =  (Texture2D)Resources.Load ("Level Selection/Levels/0"+(i+1), typeof(Texture2D));
