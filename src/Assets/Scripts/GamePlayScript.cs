@@ -137,7 +137,7 @@ public class GamePlayScript : MonoBehaviour {
 		gameGUI = new GameGUI();
 		
 		help=new control_help();
-		help.button_k+= this.button_k;
+		help.Help_Button_Ok_OnClick+= this.Help_Button_Ok_OnClick;
 		gameGUI.MainMenu_Button_Pause_OnClick += MainMenu_Button_Pause_OnClick;
 		
 		gameOverDialog = new GameOverDialog();
@@ -229,7 +229,7 @@ public class GamePlayScript : MonoBehaviour {
 				return true;}}
 		return false;}
 	//------------------------------------------------------
-	private void button_k(){
+	private void Help_Button_Ok_OnClick(){
 		PlayerPrefs.SetInt("help",1);
 		help.notshow();
 		ResumeGame();
