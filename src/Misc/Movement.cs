@@ -28,7 +28,7 @@ public class Movement : MonoBehaviour
 			if(raycast.collider.tag=="Collider")
 			{
 				Debug.DrawLine (transform.position+new Vector3(0,0,0.4f), raycast.point, Color.red);
-				taffic.notcondition(false);
+				taffic.SetRoadClear(false);
 			}
 			if(raycast.collider.tag=="destroy")
 			{
@@ -42,7 +42,7 @@ public class Movement : MonoBehaviour
 			if(raycast.collider.tag=="Collider")
 			{
 				Debug.DrawLine (transform.position+new Vector3(0,0,0), raycast.point, Color.red);
-				taffic.notcondition(false);
+				taffic.SetRoadClear(false);
 			}
 			if(raycast.collider.tag=="destroy")
 			{
@@ -56,7 +56,7 @@ public class Movement : MonoBehaviour
 			if(raycast.collider.tag=="Collider")
 			{
 				Debug.DrawLine (transform.position+new Vector3(0,0,-0.4f), raycast.point, Color.red);
-				taffic.notcondition(false);
+				taffic.SetRoadClear(false);
 			} if(raycast.collider.tag=="destroy")
 			{
 				Destroy(transform.gameObject);
@@ -65,7 +65,7 @@ public class Movement : MonoBehaviour
 		
 		if(control == true)
 		{
-			taffic.notcondition(true);
+			taffic.SetRoadClear(true);
 			transform.Translate(0, 0, 0.1f);
 		}
 		

@@ -5,7 +5,7 @@ public class Taffic : MonoBehaviour
 	public bool isRoadClear = true;
 
 	// Movement tells whether the road ahead of the traffic is clear.
-	public void notcondition(bool clear)
+	public void SetRoadClear(bool clear)
 	{
 		isRoadClear = clear;
 	}
