@@ -439,7 +439,7 @@ public class GamePlayScript : MonoBehaviour {
 			isInterstitialLoaded = true;
 			audio.PlayOneShot( sound_win );
 			
-		}else if( val == 2 ){ 
+		}else if( val == (int)enumGameOver.TIMEOVER ){ 
 			PlayerPrefs.SetInt("cash_level"+(Application.loadedLevel-4),0);
 			PlayerPrefs.Save();
 			
